@@ -1,0 +1,12 @@
+namespace BombarderoLoco
+{
+    static class Program
+    {
+        static void Main(string[] args)
+        {
+            // Run blocks until the game exits; using then disposes it.
+            using (var game = new BombarderoLoco())
+                game.Run();
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using Microsoft.Xna.Framework.Audio;
+
+namespace BombarderoLoco
+{
+    class Sound
+    {
+        private static AudioEngine engine;
+        private static WaveBank wavebank;
+        private static SoundBank soundbank;
+        private static Cue returnValue;
+        /// <summary>
+        /// Fetches a fresh cue by name from the sound bank, starts it and returns it so the caller
+        /// can stop that same cue later.
+        /// </summary>
+        public static Cue Play(string name) {
+            returnValue = soundbank.GetCue(name);
+            returnValue.Play();
+            return returnValue;
+        }
+        public static void Stop(Cue cue) {
+            cue.Stop(AudioStopOptions.AsAuthored);
+        }
+        public static void Stop(string name) {
+            returnValue = soundbank.GetCue(name);
+            returnValue.Stop(AudioStopOptions.AsAuthored);
+        }
+        /// <summary>
+        /// Must run before Play, Stop or Update; both banks are built on the engine created first.
+        /// </summary>
+        public static void Initialize(){
+            engine = new AudioEngine("sound\\bomb-snd.xgs");
+            wavebank = new WaveBank(engine, "sound\\Wave Bank.xwb");
+            soundbank = new SoundBank(engine, "sound\\Sound Bank.xsb");
+        }
+        public static void Update(){
+            engine.Update();
+        }
+        /// <summary>
+        /// Disposes the banks before the engine they were created from.
+        /// </summary>
+        public static void Shutdown(){
+            soundbank.Dispose();
+            wavebank.Dispose();
+            engine.Dispose();
+        }
+    }
+}
