@@ -2,8 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.Net;
-using Microsoft.Xna.Framework.Storage;
 
 namespace BombarderoLoco
 {
@@ -45,9 +43,8 @@ namespace BombarderoLoco
             m_content = new ContentManager(Game.Services);
             base.Initialize();
         }
-        protected override void LoadGraphicsContent(bool loadAllContent)
+        protected override void LoadContent()
         {
-            if (loadAllContent)
             {
                 m_explosion = m_content.Load<Texture2D>(@"content\explosion");
                 m_spriteBatch = new SpriteBatch(GraphicsDevice);
@@ -91,7 +88,7 @@ namespace BombarderoLoco
         public override void Draw(GameTime gameTime)
         {
 
-            m_spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            m_spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
             m_spriteBatch.Draw(m_explosion,
                new Vector2(m_expl_x, m_expl_y),

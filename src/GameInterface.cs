@@ -86,9 +86,8 @@ namespace BombarderoLoco
 
         }
 
-        protected override void LoadGraphicsContent(bool loadAllContent)
+        protected override void LoadContent()
         {
-            if (loadAllContent)
             {
                 m_marcador = m_content.Load<Texture2D>(@"content\bomb");
                 m_shuttle = m_content.Load<Texture2D>(@"content\rocket");
@@ -120,7 +119,7 @@ namespace BombarderoLoco
         {
             // Expects 10 pairs of lines (score, then name); a missing file, short file or
             // non-numeric score line throws out of this method.
-            FileStream streamtoread = new FileStream(@"content\scores", FileMode.Open);
+            FileStream streamtoread = new FileStream(Path.Combine("content", "scores"), FileMode.Open);
 
             StreamReader sr = new StreamReader(streamtoread);
 
@@ -150,7 +149,7 @@ namespace BombarderoLoco
             // file was not updated.
             try
             {
-                FileStream streamtoread = new FileStream(@"content\scores", FileMode.Create);
+                FileStream streamtoread = new FileStream(Path.Combine("content", "scores"), FileMode.Create);
                 StreamWriter sr = new StreamWriter(streamtoread);
 
                 for (int i = 0; i < 10; i++)
@@ -215,7 +214,7 @@ namespace BombarderoLoco
 
         public override void Draw(GameTime gameTime)
         {
-            m_spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            m_spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
             string text;
 

@@ -38,9 +38,8 @@ namespace BombarderoLoco
             base.Initialize();
         }
 
-        protected override void LoadGraphicsContent(bool loadAllContent)
+        protected override void LoadContent()
         {
-            if (loadAllContent)
             {
                 m_bomba = m_content.Load<Texture2D>("content\\bombs");
                 m_spriteBatch = new SpriteBatch(GraphicsDevice);
@@ -67,7 +66,7 @@ namespace BombarderoLoco
 
         public override void Draw(GameTime gameTime)
         {
-            m_spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            m_spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
             // A scale of 0.4 draws the 100x175 cell as 40x70 on screen.
             m_spriteBatch.Draw(m_bomba, new Vector2(m_pos_x, m_pos_y), new Rectangle(m_text_bomb_x, m_text_bomb_y, 100, 175), Color.White, 0, Vector2.Zero, 0.4f, SpriteEffects.None, 0.2f);
             m_spriteBatch.End();

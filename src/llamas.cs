@@ -32,9 +32,8 @@ namespace BombarderoLoco
             base.Initialize();
         }
 
-        protected override void LoadGraphicsContent(bool loadAllContent)
+        protected override void LoadContent()
         {
-            if (loadAllContent)
             {
                 m_llamas = m_content.Load<Texture2D>("content\\llamas");
                 m_spriteBatch = new SpriteBatch(GraphicsDevice);
@@ -72,7 +71,7 @@ namespace BombarderoLoco
 
         public override void Draw(GameTime gameTime)
         {
-            m_spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            m_spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
             m_spriteBatch.Draw(m_llamas, new Vector2(m_expl_x, m_expl_y), new Rectangle(m_text_expl_x, m_text_expl_y, framesizex, framesizey), Color.White, 0, Vector2.Zero, 1.0f, SpriteEffects.None, 0.0f);
             m_spriteBatch.End();
             base.Draw(gameTime);

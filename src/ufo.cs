@@ -35,9 +35,8 @@ namespace BombarderoLoco
             base.Initialize();
         }
 
-        protected override void LoadGraphicsContent(bool loadAllContent)
+        protected override void LoadContent()
         {
-            if (loadAllContent)
             {
                 m_nave = m_content.Load<Texture2D>("content\\ufo");
                 m_spriteBatch = new SpriteBatch(GraphicsDevice);
@@ -83,7 +82,7 @@ namespace BombarderoLoco
 
         public override void Draw(GameTime gameTime)
         {
-            m_spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            m_spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
             m_spriteBatch.Draw(m_nave, new Vector2(m_x, m_y), new Rectangle(m_text_x, m_text_y, framesizex, framesizey), Color.White, 0, Vector2.Zero, 1.0f, SpriteEffects.None, 0.0f);
             m_spriteBatch.End();
             base.Draw(gameTime);
