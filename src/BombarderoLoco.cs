@@ -144,7 +144,10 @@ namespace BombarderoLoco
                 c.Enabled = status == Estados.EnJuego;
         }
 
-        void new_game()
+        /// <summary>
+        /// What "Nuevo" starts: the counters from zero and the level intro of the first city.
+        /// </summary>
+        public void new_game()
         {
             clear_game();
             game_interface.Killed_bombs = 0;
