@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Microsoft.Xna.Framework.Audio;
 
 namespace BombarderoLoco
@@ -8,21 +9,23 @@ namespace BombarderoLoco
         private static WaveBank wavebank;
         private static SoundBank soundbank;
         private static Cue returnValue;
+        private static Dictionary<string, Cue> playing = new Dictionary<string, Cue>();
         /// <summary>
         /// Fetches a fresh cue by name from the sound bank, starts it and returns it so the caller
-        /// can stop that same cue later.
+        /// can stop that same cue later; Stop(name) stops the last cue played under that name.
         /// </summary>
         public static Cue Play(string name) {
             returnValue = soundbank.GetCue(name);
             returnValue.Play();
+            playing[name] = returnValue;
             return returnValue;
         }
         public static void Stop(Cue cue) {
             cue.Stop(AudioStopOptions.AsAuthored);
         }
         public static void Stop(string name) {
-            returnValue = soundbank.GetCue(name);
-            returnValue.Stop(AudioStopOptions.AsAuthored);
+            if (playing.TryGetValue(name, out returnValue))
+                returnValue.Stop(AudioStopOptions.AsAuthored);
         }
         /// <summary>
         /// Must run before Play, Stop or Update; both banks are built on the engine created first.

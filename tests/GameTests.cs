@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using BombarderoLoco;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 using Juego = BombarderoLoco.BombarderoLoco;
@@ -200,12 +201,15 @@ namespace Tests
         }
 
         [Fact]
-        public void Every_cue_the_game_plays_is_in_the_sound_bank()
+        public void Every_cue_the_game_plays_is_in_the_sound_bank_and_stops_by_name()
         {
             OnGame.Run(game =>
             {
                 foreach (string cue in new[] { "select", "start-1", "pop", "start-2", "explosion" })
                     Assert.True(Sound.Play(cue).IsPlaying, cue);
+                Cue playing = Sound.Play("explosion");
+                Sound.Stop("explosion");
+                Assert.False(playing.IsPlaying);
             });
         }
     }
