@@ -40,6 +40,8 @@ namespace BombarderoLoco
             game_interface = new GameInterface(this);
             game_interface.DrawOrder = int.MaxValue;
             Components.Add(game_interface);
+            // The ufo, the bombs, the explosions and the flames release their content once removed.
+            Components.ComponentRemoved += (sender, args) => ((IDisposable)args.GameComponent).Dispose();
         }
 
         protected override void Initialize()

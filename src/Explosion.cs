@@ -51,6 +51,12 @@ namespace BombarderoLoco
             }
         }
 
+        protected override void UnloadContent()
+        {
+            m_content.Unload();
+            m_spriteBatch.Dispose();
+        }
+
         private void calculate_text_pos()
         {
             // Frame n starts at x = n * 71 on the strip, e.g. frame 3 -> x 213. m_text_expl_y

@@ -46,6 +46,12 @@ namespace BombarderoLoco
             }
         }
 
+        protected override void UnloadContent()
+        {
+            m_content.Unload();
+            m_spriteBatch.Dispose();
+        }
+
         /// <summary>
         /// The sheet holds 14 letters per row, each cell 100 wide and 175 tall. For example, letter
         /// 17 is in row 1, column 3, so its source is (300, 175).

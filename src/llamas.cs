@@ -40,6 +40,12 @@ namespace BombarderoLoco
             }
         }
 
+        protected override void UnloadContent()
+        {
+            m_content.Unload();
+            m_spriteBatch.Dispose();
+        }
+
         private void calculate_text_pos()
         {
             // Frames sit side by side, 30 pixels wide; frame 10 starts at x 300. The y offset

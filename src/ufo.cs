@@ -43,6 +43,12 @@ namespace BombarderoLoco
             }
         }
 
+        protected override void UnloadContent()
+        {
+            m_content.Unload();
+            m_spriteBatch.Dispose();
+        }
+
         public override void Update(GameTime gameTime)
         {
             tiempo_flow += gameTime.ElapsedGameTime.Milliseconds;

@@ -1,9 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using BombarderoLoco;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 using Juego = BombarderoLoco.BombarderoLoco;
@@ -89,6 +91,8 @@ namespace Tests
                     expl.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(21)));
                 step(game, 16);
                 Assert.DoesNotContain(expl, game.Components);
+                var texture = (Texture2D)typeof(explosion).GetField("m_explosion", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(expl);
+                Assert.True(texture.IsDisposed);
             });
         }
 
