@@ -67,19 +67,19 @@ namespace BombarderoLoco
         public override void Update(GameTime gameTime)
         {
 
-            // Frames advance about every 20 ms, so the full run of 15 steps takes roughly 300 ms
+            // Frames advance about every 20 ms, so the full run of 15 frames takes roughly 300 ms
             // at minimum.
             tiempo_flow += gameTime.ElapsedGameTime.Milliseconds;
 
             if (tiempo_flow > 20)
             {
-                // Once current_frame reaches num_frames it stays there and the flag is set on
+                // Once current_frame reaches the last frame it stays there and the flag is set on
                 // every later tick; it is never cleared here.
-                if (current_frame == num_frames)
+                if (current_frame == num_frames - 1)
                 {
                     lista_para_borrar = true;
                 }
-                else if (current_frame < num_frames)
+                else if (current_frame < num_frames - 1)
                 {
                     current_frame++;
                     tiempo_flow = 0;

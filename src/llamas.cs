@@ -58,14 +58,14 @@ namespace BombarderoLoco
             tiempo_flow += gameTime.ElapsedGameTime.Milliseconds;
             if (tiempo_flow > 20)
             {
-                // The frame counts up to 33, one past the last drawable index 32, before wrapping
-                // to 0. The reset leaves tiempo_flow untouched, so the next update advances
-                // immediately.
-                if (current_frame == num_frames)
+                // The frame counts up to the last index, 32, then wraps to 0, which waits its
+                // 20 ms like every other frame.
+                if (current_frame == num_frames - 1)
                 {
                     current_frame = 0;
+                    tiempo_flow = 0;
                 }
-                else if (current_frame < num_frames)
+                else if (current_frame < num_frames - 1)
                 {
                     current_frame++;
                     tiempo_flow = 0;
