@@ -67,8 +67,8 @@ namespace BombarderoLoco
         public string name_to_save = "";
 
         /// <summary>
-        /// Hover flags, one per button, so the "select" sound plays once when the pointer enters a
-        /// button, not on every frame.
+        /// Hover flags, one per button, so the "select" sound plays once each time the pointer
+        /// enters a button, not on every frame.
         /// </summary>
         bool b1, b2, b3, b4;
 
@@ -118,10 +118,10 @@ namespace BombarderoLoco
         public void load_scores()
         {
             // Expects 10 pairs of lines (score, then name); a missing file, short file or
-            // non-numeric score line throws out of this method.
-            FileStream streamtoread = new FileStream(Path.Combine("content", "scores"), FileMode.Open);
+            // non-numeric score line throws out of this method, and the file is closed.
+            using FileStream streamtoread = new FileStream(Path.Combine("content", "scores"), FileMode.Open);
 
-            StreamReader sr = new StreamReader(streamtoread);
+            using StreamReader sr = new StreamReader(streamtoread);
 
             for (int i = 0; i < 10; i++)
             {
@@ -297,6 +297,8 @@ namespace BombarderoLoco
                     if (!b1) { b1 = true; b2 = b3 = b4 = false; Sound.Play("select"); }
                     c = Color.Yellow;
                 }
+                else
+                    b1 = false;
 
                 m_spriteBatch.DrawString(CourierNew, text, new Vector2(xx + 130, yy + 39), Color.DarkBlue, 0, center, 1, SpriteEffects.None, 0.5f);
                 m_spriteBatch.DrawString(CourierNew, text, new Vector2(xx + 131, yy + 40), c, 0, center, 1, SpriteEffects.None, 0.5f);
@@ -314,6 +316,8 @@ namespace BombarderoLoco
                     if (!b2) { b2 = true; b1 = b3 = b4 = false; Sound.Play("select"); }
                     c = Color.Yellow;
                 }
+                else
+                    b2 = false;
 
                 m_spriteBatch.DrawString(CourierNew, text, new Vector2(xx + 130, yy + 39), Color.DarkBlue, 0, center, 1, SpriteEffects.None, 0.5f);
                 m_spriteBatch.DrawString(CourierNew, text, new Vector2(xx + 131, yy + 40), c, 0, center, 1, SpriteEffects.None, 0.5f);
@@ -327,6 +331,8 @@ namespace BombarderoLoco
                     if (!b3) { b3 = true; b2 = b1 = b4 = false; Sound.Play("select"); }
                     c = Color.Yellow;
                 }
+                else
+                    b3 = false;
                 center = CourierNew.MeasureString(text) / 2;
                 m_spriteBatch.DrawString(CourierNew, text, new Vector2(xx + 130, yy + 39), Color.DarkBlue, 0, center, 1, SpriteEffects.None, 0.5f);
                 m_spriteBatch.DrawString(CourierNew, text, new Vector2(xx + 131, yy + 40), c, 0, center, 1, SpriteEffects.None, 0.5f);
@@ -342,6 +348,8 @@ namespace BombarderoLoco
                     if (!b4) { b4 = true; b2 = b3 = b1 = false; Sound.Play("select"); }
                     c = Color.Yellow;
                 }
+                else
+                    b4 = false;
                 m_spriteBatch.DrawString(CourierNew, text, new Vector2(xx + 130, yy + 39), Color.DarkBlue, 0, center, 1, SpriteEffects.None, 0.5f);
                 m_spriteBatch.DrawString(CourierNew, text, new Vector2(xx + 131, yy + 40), c, 0, center, 1, SpriteEffects.None, 0.5f);
 
