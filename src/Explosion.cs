@@ -45,10 +45,8 @@ namespace BombarderoLoco
         }
         protected override void LoadContent()
         {
-            {
-                m_explosion = m_content.Load<Texture2D>(@"content\explosion");
-                m_spriteBatch = new SpriteBatch(GraphicsDevice);
-            }
+            m_explosion = m_content.Load<Texture2D>(@"content\explosion");
+            m_spriteBatch = new SpriteBatch(GraphicsDevice);
         }
 
         protected override void UnloadContent()

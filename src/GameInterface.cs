@@ -88,23 +88,20 @@ namespace BombarderoLoco
 
         protected override void LoadContent()
         {
-            {
-                m_marcador = m_content.Load<Texture2D>(@"content\bomb");
-                m_shuttle = m_content.Load<Texture2D>(@"content\rocket");
-                m_button = m_content.Load<Texture2D>(@"content\button");
-                m_instr = m_content.Load<Texture2D>(@"content\instrucciones");
-                m_rotulo = m_content.Load<Texture2D>(@"content\rotulo");
-                m_rotulo2 = m_content.Load<Texture2D>(@"content\punt_max");
-                m_rotulo3 = m_content.Load<Texture2D>(@"content\punt_alta");
-                m_fondo = m_content.Load<Texture2D>(@"content\fondo");
-                m_logo = m_content.Load<Texture2D>(@"content\logo");
-                m_level = m_content.Load<Texture2D>(@"content\level");
+            m_marcador = m_content.Load<Texture2D>(@"content\bomb");
+            m_shuttle = m_content.Load<Texture2D>(@"content\rocket");
+            m_button = m_content.Load<Texture2D>(@"content\button");
+            m_instr = m_content.Load<Texture2D>(@"content\instrucciones");
+            m_rotulo = m_content.Load<Texture2D>(@"content\rotulo");
+            m_rotulo2 = m_content.Load<Texture2D>(@"content\punt_max");
+            m_rotulo3 = m_content.Load<Texture2D>(@"content\punt_alta");
+            m_fondo = m_content.Load<Texture2D>(@"content\fondo");
+            m_logo = m_content.Load<Texture2D>(@"content\logo");
+            m_level = m_content.Load<Texture2D>(@"content\level");
 
-                m_spriteBatch = new SpriteBatch(GraphicsDevice);
+            m_spriteBatch = new SpriteBatch(GraphicsDevice);
 
-                CourierNew = m_content.Load<SpriteFont>(@"content\fuente");
-
-            }
+            CourierNew = m_content.Load<SpriteFont>(@"content\fuente");
         }
 
         public override void Initialize()

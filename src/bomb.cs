@@ -40,10 +40,8 @@ namespace BombarderoLoco
 
         protected override void LoadContent()
         {
-            {
-                m_bomba = m_content.Load<Texture2D>("content\\bombs");
-                m_spriteBatch = new SpriteBatch(GraphicsDevice);
-            }
+            m_bomba = m_content.Load<Texture2D>("content\\bombs");
+            m_spriteBatch = new SpriteBatch(GraphicsDevice);
         }
 
         protected override void UnloadContent()

@@ -34,10 +34,8 @@ namespace BombarderoLoco
 
         protected override void LoadContent()
         {
-            {
-                m_llamas = m_content.Load<Texture2D>("content\\llamas");
-                m_spriteBatch = new SpriteBatch(GraphicsDevice);
-            }
+            m_llamas = m_content.Load<Texture2D>("content\\llamas");
+            m_spriteBatch = new SpriteBatch(GraphicsDevice);
         }
 
         protected override void UnloadContent()

@@ -37,10 +37,8 @@ namespace BombarderoLoco
 
         protected override void LoadContent()
         {
-            {
-                m_nave = m_content.Load<Texture2D>("content\\ufo");
-                m_spriteBatch = new SpriteBatch(GraphicsDevice);
-            }
+            m_nave = m_content.Load<Texture2D>("content\\ufo");
+            m_spriteBatch = new SpriteBatch(GraphicsDevice);
         }
 
         protected override void UnloadContent()
