@@ -51,11 +51,11 @@ namespace BombarderoLoco
         /// <summary>
         /// Top-left of the first menu button; each following button sits 100 px lower.
         /// </summary>
-        int xtartx = 270;
-        int xtarty = 150;
+        int startx = 270;
+        int starty = 150;
 
         /// <summary>
-        /// Scratch position for walking the buttons; callers reset it to xtartx/xtarty afterwards
+        /// Scratch position for walking the buttons; callers reset it to startx/starty afterwards
         /// so the next pass starts at the first button again.
         /// </summary>
         int xx;
@@ -107,8 +107,8 @@ namespace BombarderoLoco
         public override void Initialize()
         {
             m_content = new ContentManager(Game.Services);
-            xx = xtartx;
-            yy = xtarty;
+            xx = startx;
+            yy = starty;
             base.Initialize();
         }
 
@@ -195,8 +195,8 @@ namespace BombarderoLoco
 
                 // Restores the start position so Draw and the next check begin at the first
                 // button.
-                xx = xtartx;
-                yy = xtarty;
+                xx = startx;
+                yy = starty;
 
             }
 
@@ -352,8 +352,8 @@ namespace BombarderoLoco
 
                 // Draw advances yy across the buttons, so it is reset for the next frame and for
                 // check_mouse.
-                xx = xtartx;
-                yy = xtarty;
+                xx = startx;
+                yy = starty;
             }
 
             if (status == Estados.Nivel)
