@@ -129,8 +129,6 @@ namespace BombarderoLoco
             // Sorts ascending by score with names kept in step, so index 0 holds the lowest score
             // and index 9 the highest.
             Array.Sort(m_score_bomb, m_score_name);
-            sr.Close();
-            streamtoread.Close();
         }
 
         public void save_scores()
@@ -146,17 +144,17 @@ namespace BombarderoLoco
             // file was not updated.
             try
             {
-                FileStream streamtoread = new FileStream(Path.Combine("content", "scores"), FileMode.Create);
-                StreamWriter sr = new StreamWriter(streamtoread);
+                FileStream streamtowrite = new FileStream(Path.Combine("content", "scores"), FileMode.Create);
+                StreamWriter sw = new StreamWriter(streamtowrite);
 
                 for (int i = 0; i < 10; i++)
                 {
-                    sr.WriteLine(m_score_bomb[i].ToString());
-                    sr.WriteLine(m_score_name[i]);
+                    sw.WriteLine(m_score_bomb[i].ToString());
+                    sw.WriteLine(m_score_name[i]);
                 }
 
-                sr.Close();
-                streamtoread.Close();
+                sw.Close();
+                streamtowrite.Close();
             }
             catch { };
 
