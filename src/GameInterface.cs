@@ -156,7 +156,7 @@ namespace BombarderoLoco
                 sw.Close();
                 streamtowrite.Close();
             }
-            catch { };
+            catch { }
 
         }
 
@@ -267,7 +267,7 @@ namespace BombarderoLoco
 
                 }
                 m_spriteBatch.DrawString(CourierNew, "Pulse Espacio", new Vector2(650, 580), Color.DarkBlue, 0, new Vector2(0, 0), 0.6f, SpriteEffects.None, 0.5f);
-                m_spriteBatch.DrawString(CourierNew, "Pulse Espacio".ToString(), new Vector2(650 + 1, 580 + 1), Color.White, 0, new Vector2(0, 0), 0.6f, SpriteEffects.None, 0.5f);
+                m_spriteBatch.DrawString(CourierNew, "Pulse Espacio", new Vector2(650 + 1, 580 + 1), Color.White, 0, new Vector2(0, 0), 0.6f, SpriteEffects.None, 0.5f);
 
             }
 
