@@ -24,8 +24,8 @@ namespace BombarderoLoco
             cue.Stop(AudioStopOptions.AsAuthored);
         }
         public static void Stop(string name) {
-            if (playing.TryGetValue(name, out returnValue))
-                returnValue.Stop(AudioStopOptions.AsAuthored);
+            if (playing.TryGetValue(name, out Cue cue))
+                cue.Stop(AudioStopOptions.AsAuthored);
         }
         /// <summary>
         /// Must run before Play, Stop or Update; both banks are built on the engine created first.
